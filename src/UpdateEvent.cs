@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback taking one float, the same shape as TimeCount.onProgress.
+/// </summary>
+public delegate void UpdateEvent(float t);
