@@ -25,12 +25,12 @@ public class Controller : MonoBehaviour {
     private static Action<bool> pk;
     private static Action<bool> pl;
 
-    private string[] leaderboards = new string[]{ "LEADERBOARD_ID_LEVEL_1",
-            "LEADERBOARD_ID_LEVEL_2",
-            "LEADERBOARD_ID_LEVEL_3",
-            "LEADERBOARD_ID_LEVEL_4",
-            "LEADERBOARD_ID_LEVEL_5",
-            "LEADERBOARD_ID_LEVEL_6"
+    private string[] leaderboards = new string[]{ GPGSIds.leaderboard_stage_1,
+            GPGSIds.leaderboard_stage_2,
+            GPGSIds.leaderboard_stage_3,
+            GPGSIds.leaderboard_stage_4,
+            GPGSIds.leaderboard_stage_5,
+            GPGSIds.leaderboard_stage_6
         };
 
     void Awake() {
@@ -80,7 +80,7 @@ public class Controller : MonoBehaviour {
             if (GameValue.login) {
                 Social.ReportScore(
                     Int64.Parse(Data.getEndlessBestScore() + ""),
-                    "LEADERBOARD_ID_ENDLESS",
+                    GPGSIds.leaderboard_endless,
                     (bool result) => {
                     }
                 );
@@ -201,7 +201,7 @@ public class Controller : MonoBehaviour {
 
     public void  showRank() {
         if (GameValue.login) {
-            string leaderboard = "LEADERBOARD_ID_ENDLESS";
+            string leaderboard = GPGSIds.leaderboard_endless;
             if (GameMode.mode != 2) {
                 leaderboard = leaderboards[ Data.getLevelCurrent() - 1 ];
             }

@@ -45,6 +45,10 @@ public class SoundManager : MonoBehaviour
 
     public void playBgMusic()
     {
+        if (!bgAudio.isPlaying)
+        {
+            bgAudio.Play();
+        }
     }
 
     public void playClick()
