@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
@@ -32,11 +34,22 @@ public static class Program
         {
             case "click": Click(arg); break;
             case "slide": Slide(float.Parse(arg, CultureInfo.InvariantCulture)); break;
-            case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "load": Load(arg); break;
             case "show": Show(); break;
             case "": break;
             default: Console.WriteLine("commands: click NAME, slide VALUE, wait SECONDS, load NAME, show"); break;
+        }
+    }
+
+    /// <summary>Runs the frames of that time, at the pace of a clock, so fetches finish as they would.</summary>
+    public static void Wait(float seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        for (int frame = 1; frame <= Mathf.RoundToInt(seconds / Time.fixedDeltaTime); frame++)
+        {
+            Engine.Step();
+            Thread.Sleep(Math.Max(0, (int)(frame * Time.fixedDeltaTime * 1000 - clock.ElapsedMilliseconds)));
         }
     }
 
