@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -15,6 +17,11 @@ public abstract class Play : IDisposable
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
 
+    static Play()
+    {
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + PromoServer.Start());
+    }
+
     protected Play()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
@@ -22,11 +29,22 @@ public abstract class Play : IDisposable
         Application.isEditor = false;
         Microphone.source = null;
         GameValue.login = false;
+        GameMode.mode = GameMode.MODE_LEVEL;
+        Ground.groundGenNum = 1;
+        Static(typeof(StartController), "showPromotioned", false);
+        Static(typeof(PromotionHttp), "infos", null);
+        Static(typeof(Controller), "failCount", 1);
         Scenes.Install();
+        foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>()) source.isPlaying = false;
         Console.SetOut(output);
     }
 
     public void Dispose() { Console.SetOut(console); }
+
+    static void Static(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+    }
 
     /// <summary>What the program wrote since the last call.</summary>
     protected string Output()
@@ -34,6 +52,20 @@ public abstract class Play : IDisposable
         string text = output.ToString();
         output.GetStringBuilder().Clear();
         return text;
+    }
+
+    protected bool Said(string text) { return output.ToString().Contains(text); }
+
+    /// <summary>Runs frames until done, for at most the given game time; paced runs leave fetches real time.</summary>
+    protected static bool Until(Func<bool> done, float seconds = 10, bool paced = false)
+    {
+        for (int frame = 0; frame * Time.fixedDeltaTime < seconds; frame++)
+        {
+            if (done()) return true;
+            Engine.Step();
+            if (paced) Thread.Sleep(5);
+        }
+        return done();
     }
 
     protected static void Load(string scene) { Program.Load(scene); }
