@@ -171,7 +171,7 @@ public static class Scenes
 
     static void Flag(float x, float top)
     {
-        Box("flag", Constants.Tag.TAG_SUCCESS, x, top + 1, 0.5f, 2, null);
+        Box("flag", Constants.Tag.TAG_SUCCESS, x, top + 5, 0.5f, 10, null);
     }
 
     static GameObject Obstacle(float x, float y, GameObject parent)

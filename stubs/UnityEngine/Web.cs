@@ -19,7 +19,7 @@ namespace UnityEngine
         {
             this.url = url;
             fetch = url.StartsWith("file://")
-                ? Task.Run(() => File.ReadAllBytes(new Uri(url).LocalPath))
+                ? Task.Run(() => File.ReadAllBytes(url.Substring("file://".Length)))
                 : new WebClient().DownloadDataTaskAsync(url);
         }
 
