@@ -155,7 +155,8 @@ public static class Scenes
         controller.shareBtn = Button("share", panel);
         controller.replayBtn = Button("replay", panel);
         controller.nextBtn = Button("next", panel);
-        foreach (string method in new[] { "back", "rate", "gp", "showRank" }) Button(method, panel);
+        foreach (string method in new[] { "rate", "gp", "showRank" }) Button(method, panel);
+        Button("back", canvas);
         panel.SetActive(false);
 
         var mark = new GameObject("water_mask");

@@ -52,8 +52,8 @@ namespace UnityEngine
             get
             {
                 string culture = CultureInfo.CurrentUICulture.Name;
-                if (culture == "zh-CN" || culture == "zh-SG" || culture.StartsWith("zh-Hans")) return SystemLanguage.ChineseSimplified;
-                if (culture.StartsWith("zh")) return SystemLanguage.ChineseTraditional;
+                if (culture == "zh-TW" || culture == "zh-HK" || culture == "zh-MO" || culture.StartsWith("zh-Hant")) return SystemLanguage.ChineseTraditional;
+                if (culture.StartsWith("zh")) return SystemLanguage.ChineseSimplified;
                 switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
                 {
                     case "ko": return SystemLanguage.Korean;

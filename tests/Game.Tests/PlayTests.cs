@@ -95,33 +95,36 @@ public class PlayTests : Play
     }
 
     [Fact]
-    public void FallingIntoAGapReloadsTheStageAndTheFirstFailShowsAnAdLater()
+    public void FallingIntoAGapReloadsTheStage()
     {
         Voice(20, 0.33f);
         Open(2);
         GameObject man = Man();
         Assert.True(Until(() => Said("[speaker] play dead")));
-        Output();
         Wait(0.1f);
         Assert.True(man == null);
         Assert.InRange(Man().transform.position.x, 0, 1);
-        Wait(1.1f);
+        Wait(2);
         Assert.DoesNotContain("interstitial shown", Output());
-        Wait(0.2f);
-        Assert.Contains("[ads] interstitial shown", Output());
     }
 
     [Fact]
-    public void OnlyEverySecondFailShowsAnInterstitial()
+    public void EverySecondFailShowsAnInterstitialLaterAndANewOneLoads()
     {
         Voice(60, 0.33f);
         Open(2);
-        Assert.True(Until(() => Said("interstitial shown")));
+        Assert.True(Until(() => Said("play dead")));
+        Wait(0.1f);
         Output();
+        Assert.True(Until(() => Said("play dead")));
+        Output();
+        Wait(1.2f);
+        Assert.DoesNotContain("interstitial shown", Output());
+        Wait(0.2f);
+        Assert.Matches("interstitial shown(.|\\n)*interstitial loaded", Output());
         Assert.True(Until(() => Said("play dead")));
         Wait(2);
         Assert.DoesNotContain("interstitial shown", Output());
-        Assert.True(Until(() => Said("interstitial shown")));
     }
 
     [Fact]
