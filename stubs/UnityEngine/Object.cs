@@ -199,8 +199,6 @@ namespace UnityEngine
             localScale = original.localScale;
             SetParent(newParent, false);
         }
-
-        internal override Component Copy() { throw new InvalidOperationException("a transform is copied with its object"); }
     }
 
     public class RectTransform : Transform

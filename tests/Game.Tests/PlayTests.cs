@@ -132,6 +132,7 @@ public class PlayTests : Play
     {
         Voice(20, 0.33f);
         Data.saveEndlessBestScore(5000);
+        Random.InitState(1);
         Load(Constants.Scene.START);
         Program.Click("startGameEndless");
         Assert.True(Until(() => Find("LastScore") != null));
@@ -248,6 +249,7 @@ public class PlayTests : Play
     {
         GameMode.mode = GameMode.MODE_ENDLESS;
         Ground.groundGenNum = 40;
+        Random.InitState(1);
         Load(Constants.Scene.GAME_ENDLESS);
         Wait(0.1f);
         float right = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
