@@ -69,7 +69,6 @@ namespace UnityEngine
             foreach (Type type in componentTypes.Where(t => !typeof(Transform).IsAssignableFrom(t))) AddComponent(type);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         internal bool inScene { get { return !asset && !destroyed && (transform.parent == null || transform.parent.gameObject.inScene); } }
 
@@ -158,7 +157,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -166,7 +165,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
-        public int childCount { get { return children.Count; } }
 
         public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
 
@@ -190,8 +188,6 @@ namespace UnityEngine
         }
 
         public Transform Find(string name) { return children.FirstOrDefault(c => c.gameObject.name == name); }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal void CopyFrom(Transform original, Transform newParent)
         {
