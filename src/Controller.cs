@@ -20,7 +20,7 @@ public class Controller : MonoBehaviour {
     public Text bestScore;
     public Text title;
 
-    private static int failCount = 0;
+    private static int failCount = 1;
 
     private static Action<bool> pk;
     private static Action<bool> pl;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's 2D physics (Unity can't be had here): bodies with gravity and
-// forces, boxes that push a moving body out the shortest way, and the collision and trigger
-// messages, enough for the game's play to run from the scripts' own rules.
+// forces, boxes that push a moving body out the shortest way, friction on a box a body rests on, and
+// the collision and trigger messages, enough for the game's play to run from the scripts' own rules.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +61,7 @@ namespace UnityEngine
         static HashSet<Tuple<Collider2D, Collider2D>> contacts = new HashSet<Tuple<Collider2D, Collider2D>>();
         static HashSet<Tuple<Collider2D, Collider2D>> triggers = new HashSet<Tuple<Collider2D, Collider2D>>();
         const float touch = 0.01f;
+        const float friction = 0.4f;
 
         static bool Live(Component c)
         {
@@ -79,6 +80,7 @@ namespace UnityEngine
                 body.velocity += (gravity * body.gravityScale + body.force) * dt;
                 body.force = Vector2.zero;
                 body.transform.position += (Vector3)(body.velocity * dt);
+                bool heldUp = false;
                 foreach (Collider2D own in colliders.Where(c => c.gameObject == body.gameObject))
                     foreach (Collider2D other in colliders.Where(c => c.gameObject != body.gameObject))
                     {
@@ -87,9 +89,12 @@ namespace UnityEngine
                             if (Overlap(own.bounds, other.bounds) > 0) overlapping.Add(Pair(own, other));
                             continue;
                         }
-                        PushOut(body, own.bounds, other.bounds);
+                        heldUp |= PushOut(body, own.bounds, other.bounds);
                         if (Overlap(own.bounds, other.bounds) > -touch) touching.Add(Pair(own, other));
                     }
+                // Friction takes the sideways speed of a body held up by a box, down to rest and no further.
+                float loss = friction * Math.Abs(gravity.y) * body.gravityScale * dt;
+                if (heldUp) body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(0, Math.Abs(body.velocity.x) - loss);
             }
             foreach (var pair in touching.Except(contacts).ToList())
             {
@@ -120,12 +125,14 @@ namespace UnityEngine
         }
 
         // Moves the body out of the other box the shortest way; it loses its velocity into the box.
-        static void PushOut(Rigidbody2D body, Bounds own, Bounds other)
+        // Says whether the box holds the body up.
+        static bool PushOut(Rigidbody2D body, Bounds own, Bounds other)
         {
             float ox = own.extents.x + other.extents.x - Math.Abs(own.center.x - other.center.x);
             float oy = own.extents.y + other.extents.y - Math.Abs(own.center.y - other.center.y);
-            if (ox <= 0 || oy <= 0) return;
+            if (ox <= 0 || oy <= 0) return false;
             Vector3 pos = body.transform.position;
+            bool heldUp = false;
             if (ox < oy)
             {
                 float dir = own.center.x < other.center.x ? -1 : 1;
@@ -137,8 +144,10 @@ namespace UnityEngine
                 float dir = own.center.y < other.center.y ? -1 : 1;
                 pos.y += dir * oy;
                 if (body.velocity.y * dir < 0) body.velocity.y = 0;
+                heldUp = dir > 0;
             }
             body.transform.position = pos;
+            return heldUp;
         }
     }
 }

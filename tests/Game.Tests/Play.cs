@@ -33,7 +33,7 @@ public abstract class Play : IDisposable
         Ground.groundGenNum = 1;
         Static(typeof(StartController), "showPromotioned", false);
         Static(typeof(PromotionHttp), "infos", null);
-        Static(typeof(Controller), "failCount", 0);
+        Static(typeof(Controller), "failCount", 1);
         Scenes.Install();
         foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>()) source.isPlaying = false;
         Console.SetOut(output);

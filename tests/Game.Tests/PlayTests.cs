@@ -20,13 +20,16 @@ public class PlayTests : Play
     [Fact]
     public void QuietStandsTalkingRunsShoutingJumpsAndAHeldShoutFloats()
     {
-        Voice(1, 0, 1.5f, 0.33f, 0.4f, 0.95f);
+        Voice(1, 0, 1.5f, 0.33f, 1, 0, 0.4f, 0.95f);
         Load(Constants.Scene.GAME + 1);
         Wait(1);
         Assert.Equal(0, Man().transform.position.x);
         Wait(1.5f);
         Assert.InRange(Man().transform.position.x, 3, 5);
         Assert.Equal(-3.4f, Man().transform.position.y, 2);
+        Wait(1);
+        Assert.Equal(0, Body(Man()).velocity.x);
+        Assert.Equal(0, Man().GetComponent<Animator>().GetInteger("status"));
         Output();
         Wait(0.2f);
         Assert.Contains("[speaker] play jump", Output());
@@ -104,18 +107,13 @@ public class PlayTests : Play
         Wait(0.1f);
         Assert.True(man == null);
         Assert.InRange(Man().transform.position.x, 0, 1);
-        Wait(2);
-        Assert.DoesNotContain("interstitial shown", Output());
     }
 
     [Fact]
-    public void EverySecondFailShowsAnInterstitialLaterAndANewOneLoads()
+    public void TheFirstFailAndThenEverySecondShowAnInterstitialLaterAndANewOneLoads()
     {
         Voice(60, 0.33f);
         Open(2);
-        Assert.True(Until(() => Said("play dead")));
-        Wait(0.1f);
-        Output();
         Assert.True(Until(() => Said("play dead")));
         Output();
         Wait(1.2f);
@@ -125,6 +123,9 @@ public class PlayTests : Play
         Assert.True(Until(() => Said("play dead")));
         Wait(2);
         Assert.DoesNotContain("interstitial shown", Output());
+        Assert.True(Until(() => Said("play dead")));
+        Wait(1.4f);
+        Assert.Contains("interstitial shown", Output());
     }
 
     [Fact]
@@ -233,7 +234,7 @@ public class PlayTests : Play
         Assert.Equal(new Vector3(16, -1, 0).ToString(), obstacle.transform.position.ToString());
         Man().transform.position = new Vector3(12, -3.4f, 0);
         Wait(1.5f);
-        Assert.Equal(-1, Body(obstacle.gameObject).velocity.x);
+        Assert.Equal(-0.92f, Body(obstacle.gameObject).velocity.x, 2);
         Assert.True(obstacle.transform.position.y < -1);
         Assert.True(Until(() => Said("[speaker] play dead"), 5));
         Wait(0.1f);
