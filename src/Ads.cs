@@ -143,6 +143,8 @@ public class Ads : MonoBehaviour
     {
         inited = true;
         Admob.Instance().initAdmob(bannerId, interstitialId);
+        Admob.Instance().bannerEventHandler -= onBannerEvent;// once, however often the module starts
+        Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
         Admob.Instance().bannerEventHandler += (Admob.AdmobEventHandler)onBannerEvent;
         Admob.Instance().interstitialEventHandler += (Admob.AdmobEventHandler)onInterstitialEvent;
         Admob.Instance().loadInterstitial();
@@ -181,7 +183,7 @@ public class Ads : MonoBehaviour
         {
             if (this.ADS_TYPE == ADS_TYPE_ADMOB)
             {
-                Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.BOTTOM_CENTER, 0, "defaultBanner");
+                Admob.Instance().showBannerRelative(admob.AdSize.Banner, adPosition, 0, "defaultBanner");
             }else if (this.ADS_TYPE == ADS_TYPE_FB)
             {
             }

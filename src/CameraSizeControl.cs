@@ -26,7 +26,7 @@ public class CameraSizeControl : MonoBehaviour {
 			devWidth = 19.2F;
 			devHeight = 10.8F;
 			float worldHeight = devWidth / _screenRad;
-			if (worldHeight < devHeight) {
+			if (worldHeight > devHeight) {
 				Debug.Log ("new orthographicSize = " + (devWidth / (2 * _screenRad)));
 				GetComponent<Camera> ().orthographicSize = devWidth / (2 * _screenRad);
 			}

@@ -8,10 +8,11 @@ public class MicrophoneInput : MonoBehaviour {
     private int result;
 
 	// Use this for initialization
-	void Start () {
+	IEnumerator Start () {
         Microphone.End(null);//first end
         record = Microphone.Start(null, true, 10, 44100);
         while (!(Microphone.GetPosition(null) > 0)) { 
+            yield return null;// wait a frame, as a device without a microphone or permission never records
         }
         StartCoroutine(getVolume());
 	}

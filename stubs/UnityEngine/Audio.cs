@@ -47,6 +47,8 @@ namespace UnityEngine
     {
         /// <summary>The WAV file the microphone hears; set by the host or a test.</summary>
         public static string source;
+        /// <summary>The device's microphones; with none, Start records nothing, as on a device without one.</summary>
+        public static string[] devices = { "Microphone" };
         static float[] wav = new float[0];
         static int wavRate = 1;
         static AudioClip recording;
@@ -55,6 +57,7 @@ namespace UnityEngine
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
+            if (devices.Length == 0) return null;
             Read();
             Microphone.loop = loop;
             startTime = Time.time;

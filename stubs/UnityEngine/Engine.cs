@@ -117,7 +117,11 @@ namespace UnityEngine
             if (!methods.TryGetValue(key, out m))
                 methods[key] = m = mb.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null) return;
-            try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
+            try
+            {
+                var routine = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args) as IEnumerator;
+                if (routine != null) StartCoroutine(mb, routine);
+            }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
 

@@ -49,16 +49,10 @@ namespace admob
         public const string onAdClosed = "onAdClosed";
     }
 
-    public class AdPosition
+    public class AdSize
     {
-        public const int BOTTOM_CENTER = 5;
+        public static readonly AdSize Banner = new AdSize(320, 50);
+        public readonly int width, height;
+        AdSize(int width, int height) { this.width = width; this.height = height; }
     }
-}
-
-/// <summary>In the global namespace, so Ads.cs, which imports admob and AudienceNetwork, finds this one.</summary>
-public class AdSize
-{
-    public static readonly AdSize Banner = new AdSize(320, 50);
-    public readonly int width, height;
-    AdSize(int width, int height) { this.width = width; this.height = height; }
 }

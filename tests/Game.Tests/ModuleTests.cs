@@ -122,17 +122,18 @@ public class ModuleTests : Play
         EventService.Instance.GetEvent<Messages.ADS_INTERSTITIAL_LOADED>().Subscribe(() => interstitials++);
         EventService.Instance.GetEvent<Messages.ADS_BANNER_LOADED>().Subscribe(() => banners++);
         Ads.instance.start(new Ads.AdsInfo("banner-id", "interstitial-id", ""));
+        Ads.instance.start(new Ads.AdsInfo("banner-id", "interstitial-id", ""));
         Assert.Contains("[ads] admob init banner-id interstitial-id", Output());
         Assert.True(interstitials > 0);
         Ads.instance.showBanner(0);
-        Assert.True(banners > 0);
+        Assert.Equal(1, banners);
         interstitials = 0;
         Ads.instance.showInterstitialDelay(1);
         Wait(0.9f);
         Assert.DoesNotContain("interstitial shown", Output());
         Wait(0.2f);
         Assert.Contains("[ads] interstitial shown", Output());
-        Assert.True(interstitials > 0);
+        Assert.Equal(1, interstitials);
     }
 
     [Fact]

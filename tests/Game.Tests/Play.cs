@@ -28,6 +28,8 @@ public abstract class Play : IDisposable
         Application.platform = RuntimePlatform.Android;
         Application.isEditor = false;
         Microphone.source = null;
+        Microphone.devices = new[] { "Microphone" };
+        Screen.width = 1920;
         GameValue.login = false;
         GameMode.mode = GameMode.MODE_LEVEL;
         Ground.groundGenNum = 1;

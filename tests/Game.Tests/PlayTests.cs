@@ -38,6 +38,17 @@ public class PlayTests : Play
     }
 
     [Fact]
+    public void WithoutAMicrophoneTheStageRunsAndTheCapsuleStands()
+    {
+        Microphone.devices = new string[0];
+        var run = new System.Threading.Thread(() => { Load(Constants.Scene.GAME + 1); Wait(1); }) { IsBackground = true };
+        run.Start();
+        Assert.True(run.Join(10000));
+        Assert.Matches("^00:00:9[0-9]$", Text("Time"));
+        Assert.Equal(0, Man().transform.position.x);
+    }
+
+    [Fact]
     public void SliderStartsAtTheModesValueAndMovesTheThresholds()
     {
         Data.saveSensitive(0.2f);
@@ -286,5 +297,16 @@ public class PlayTests : Play
         Wait(3);
         Assert.Equal(20, Camera.main.transform.position.x, 1);
         Assert.Equal(3, Camera.main.transform.position.y, 2);
+    }
+
+    [Theory]
+    [InlineData(1440, 8.64f)]
+    [InlineData(2160, 6.48f)]
+    public void CameraKeepsTheWholeViewOnNarrowerAndWiderScreens(int width, float size)
+    {
+        Screen.width = width;
+        Load(Constants.Scene.GAME + 1);
+        Wait(0.02f);
+        Assert.Equal(size, Camera.main.orthographicSize, 3);
     }
 }
