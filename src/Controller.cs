@@ -60,13 +60,13 @@ public class Controller : MonoBehaviour {
 
     void fail() {
         failCount += 1;
-        if (failCount == 2) {
+        if (failCount == Constants.Value.ads_show_onfail_count) {
             Debug.Log("==================");
             failCount = 0;
             Ads.instance.showInterstitialDelay(1.3f);
         }
 
-        if (GameMode.mode == 2) {//endless mode
+        if (GameMode.mode == GameMode.MODE_ENDLESS) {//endless mode
             Ground.groundGenNum = 0;
             FailPanel.SetActive(true);
             float data = (int)Camera.main.GetComponent<FollowTarget>().getFollowLength();
@@ -86,17 +86,17 @@ public class Controller : MonoBehaviour {
                 );
             }
         } else {//level mode
-            SceneManager.LoadScene("SceneGame" + Data.getLevelCurrent());
+            SceneManager.LoadScene(Constants.Scene.GAME + Data.getLevelCurrent());
         }
 
         Dictionary<string, string> eventValue = new Dictionary<string, string>();
         eventValue.Add("level", Data.getLevelCurrent() + "");
-        if (GameMode.mode == 1) {
+        if (GameMode.mode == GameMode.MODE_LEVEL) {
             eventValue.Add("time", (int)TimeValue.GetComponent<TimeCount>().getTimeCount() + "");
         } else {
             eventValue.Add("length", (int)Camera.main.GetComponent<FollowTarget>().getFollowLength() + "");
         }
-        eventValue.Add("mode", GameMode.mode == 2 ? "endless" : "level");
+        eventValue.Add("mode", GameMode.mode == GameMode.MODE_ENDLESS ? "endless" : "level");
         Umeng.Analytics.Event("8", eventValue);
     }
 
@@ -113,9 +113,9 @@ public class Controller : MonoBehaviour {
         lastScore.text = "LAST SCORE: " + spendTime;
         bestScore.text = "BEST SCORE: " + Data.getBestScore(level);
         if (title != null) {
-            title.text = "YOU WIN ";
+            title.text = Constants.String.CONGRATULATIONS;
         }
-        if (level < 6) {
+        if (level < Constants.Value.STAGE_COUNT) {
             Data.saveLevel(level + 1);
         } else {//last level to limit or move nextbtn to center
             nextBtn.SetActive(false);
@@ -135,7 +135,7 @@ public class Controller : MonoBehaviour {
         eventValue.Add("level", Data.getLevelCurrent() + "");
         eventValue.Add("time", (int)TimeValue.GetComponent<TimeCount>().getTimeCount() + "");
         Umeng.Analytics.Event("9", eventValue);
-        if (GameMode.mode == 2) {//reset endless ground gen num while game over manually
+        if (GameMode.mode == GameMode.MODE_ENDLESS) {//reset endless ground gen num while game over manually
             Ground.groundGenNum = 0;
         }
     }
@@ -150,20 +150,20 @@ public class Controller : MonoBehaviour {
     }
 
     public void  replay() {
-        if (GameMode.mode == 2) {
-            SceneManager.LoadScene("SceneGameEndless");
+        if (GameMode.mode == GameMode.MODE_ENDLESS) {
+            SceneManager.LoadScene(Constants.Scene.GAME_ENDLESS);
         } else {
-            SceneManager.LoadScene("SceneGame" + Data.getLevelCurrent());
+            SceneManager.LoadScene(Constants.Scene.GAME + Data.getLevelCurrent());
         }
 
         Dictionary<string, string>  eventValue = new Dictionary<string, string>();
-        eventValue.Add("mode", GameMode.mode == 2 ? "endless" : "level");
+        eventValue.Add("mode", GameMode.mode == GameMode.MODE_ENDLESS ? "endless" : "level");
         Umeng.Analytics.Event("6",eventValue);
     }
 
     public void  next() {
         Data.saveLevelCurrent(Data.getLevelCurrent() + 1);
-        SceneManager.LoadScene("SceneGame" + Data.getLevelCurrent());
+        SceneManager.LoadScene(Constants.Scene.GAME + Data.getLevelCurrent());
         Umeng.Analytics.Event("7");
     }
 
@@ -195,7 +195,7 @@ public class Controller : MonoBehaviour {
 
     public void  back() {
         SoundManager.instance.playClick();
-        SceneManager.LoadScene("SceneStart");
+        SceneManager.LoadScene(Constants.Scene.START);
         Umeng.Analytics.Event("10");
     }
 

@@ -52,7 +52,7 @@ public class Ground : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         halfSize = transform.gameObject.GetComponent<Renderer>().bounds.extents;
-        if (GameMode.mode == 2) {//endless mode
+        if (GameMode.mode == GameMode.MODE_ENDLESS) {//endless mode
             groundInitY = ( -halfSize.y - ( Util.getScreenSizeInWorld() / 4 ).y );
             obstacle = Resources.Load<GameObject>("Prefabs/obstacle");
             obstacle_up = Resources.Load<GameObject>("Prefabs/obstacle_up_new");
@@ -65,7 +65,7 @@ public class Ground : MonoBehaviour {
 	}
 
     void Update() {
-        if (GameMode.mode == 2) {//gen ground
+        if (GameMode.mode == GameMode.MODE_ENDLESS) {//gen ground
             float rightPoint = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
             float leftPoint = Camera.main.ScreenToWorldPoint(Vector3.zero).x;
             if (!tiggerGen) {
@@ -110,7 +110,7 @@ public class Ground : MonoBehaviour {
 	}
 
     void OnCollisionEnter2D(Collision2D collision) {
-        if (collision.gameObject.tag == "Player" && fall) {
+        if (collision.gameObject.tag == Constants.Tag.TAG_PLAYER && fall) {
             Invoke("falldown", fallDelay);
         }
     }

@@ -50,7 +50,7 @@ public class Man : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         //change senitive
-        slider.value = GameMode.mode == 1 ? Data.getSensitive() : Data.getSensitiveEndless();
+        slider.value = GameMode.mode == GameMode.MODE_LEVEL ? Data.getSensitive() : Data.getSensitiveEndless();
         Jump_threshold = Jump_threshold_init - (int)( Jump_threshold_range * slider.value );
         Run_threshold = Run_threshold_init - (int)( Run_threshold_range * slider.value );
 	}
@@ -72,18 +72,18 @@ public class Man : MonoBehaviour {
             }
         } else if(volume >= Run_threshold && volume < Jump_threshold) {
             rb.gravityScale = 1;
-            rb.velocity = new Vector2((GameMode.mode == 1 ? man_speed : man_speed_endless), rb.velocity.y);
+            rb.velocity = new Vector2((GameMode.mode == GameMode.MODE_LEVEL ? man_speed : man_speed_endless), rb.velocity.y);
             //设置跑步
-            if(status == 0 || (status == Status.JUMP && isGround() && rb.velocity.y <= 0)) {
+            if(status == Status.STAND || (status == Status.JUMP && isGround() && rb.velocity.y <= 0)) {
                 status = Status.RUN;
                 animator.SetInteger("status",(int)status);
             }
         } else {
-            rb.velocity = new Vector2((GameMode.mode == 1 ? man_speed : man_speed_endless), rb.velocity.y);
+            rb.velocity = new Vector2((GameMode.mode == GameMode.MODE_LEVEL ? man_speed : man_speed_endless), rb.velocity.y);
             //判断是否起跳 时长多少给多大力
             if (status < Status.JUMP) {
                 rb.gravityScale = 1;
-                float jumpSpeed = ( GameMode.mode == 1 ? 600 : 800 );
+                float jumpSpeed = ( GameMode.mode == GameMode.MODE_LEVEL ? 600 : 800 );
                 rb.AddForce(new Vector2(0, ( float )( ( volume - Jump_threshold ) / ( float )( 100 - Jump_threshold ) * jumpSpeed )));
                 status = Status.JUMP;
                 animator.SetInteger("status", ( int )status);
@@ -112,15 +112,15 @@ public class Man : MonoBehaviour {
     }
     
     void OnCollisionEnter2D(Collision2D collision) {  
-        if(collision.gameObject.tag == "Ground") {
+        if(collision.gameObject.tag == Constants.Tag.TAG_GROUND) {
             ground = collision.gameObject;
             setGroundRect();
-        } else if (collision.gameObject.tag == "Obstacle") {
+        } else if (collision.gameObject.tag == Constants.Tag.TAG_OBSTACLE) {
             rb.velocity = Vector2.zero;
             rb.gravityScale = 0;
             die();
             SoundManager.instance.playDead();
-        } else if (collision.gameObject.tag == "Success") {
+        } else if (collision.gameObject.tag == Constants.Tag.TAG_SUCCESS) {
             status = Status.SUCCESS;
             rb.velocity = Vector2.zero;
             rb.gravityScale = 0;
@@ -132,7 +132,7 @@ public class Man : MonoBehaviour {
     }
 
     void OnTriggerExit2D(Collider2D collision) {
-        if (collision.gameObject.tag == "MainCamera" && !failed) {
+        if (collision.gameObject.tag == Constants.Tag.TAG_MAIN_CAMERA && !failed) {
             if (rb.velocity.y < 0) {
                 SoundManager.instance.playDead();
                 fail();
@@ -169,7 +169,7 @@ public class Man : MonoBehaviour {
     public void sliderChange() {
         Jump_threshold = Jump_threshold_init - (int)(Jump_threshold_range * slider.value);
         Run_threshold = Run_threshold_init - (int)(Run_threshold_range * slider.value);
-        if (GameMode.mode == 1) {
+        if (GameMode.mode == GameMode.MODE_LEVEL) {
             Data.saveSensitive(slider.value);
         } else {
             Data.saveSensitiveEndless(slider.value);

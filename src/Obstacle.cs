@@ -36,7 +36,7 @@ public class Obstacle : MonoBehaviour {
     }
 
     void OnCollisionEnter2D(Collision2D collision) {
-        if (collision.gameObject.tag == "Player") {
+        if (collision.gameObject.tag == Constants.Tag.TAG_PLAYER) {
             stopMove = true;
             rb.velocity = Vector2.zero;
             rb.gravityScale = 0;
@@ -44,14 +44,14 @@ public class Obstacle : MonoBehaviour {
     }
 
     void OnTriggerEnter2D(Collider2D collision) {
-        if(collision.gameObject.tag == "MainCamera") {
+        if(collision.gameObject.tag == Constants.Tag.TAG_MAIN_CAMERA) {
             rb.gravityScale = 1;
             stopMove = false;
         }
     }
 
     void OnTriggerExit2D(Collider2D collision) {
-        if (collision.gameObject.tag == "MainCamera") {
+        if (collision.gameObject.tag == Constants.Tag.TAG_MAIN_CAMERA) {
             Destroy(gameObject, 3);
         }
     }

@@ -43,7 +43,7 @@ public class StartController : MonoBehaviour
         left.SetActive(levelCurrent != 1);
         right.SetActive(levels.Length > levelCurrent);
 
-        levelTxt.text = "STAGE " + levelCurrent;
+        levelTxt.text = Constants.String.STAGE + levelCurrent;
 
         title.text = LanguageInfo.title;
         diable_tips.text = LanguageInfo.disable_tips;
@@ -85,7 +85,7 @@ public class StartController : MonoBehaviour
                     string[] id = { GPGSIds.leaderboard_stage_1, GPGSIds.leaderboard_stage_2, GPGSIds.leaderboard_stage_3, GPGSIds.leaderboard_stage_4, GPGSIds.leaderboard_stage_5, GPGSIds.leaderboard_stage_6 };
 
                     // Stages 1-6 map to id[0]-id[5].
-                    for (int i = 1; i <= 6; i++)
+                    for (int i = 1; i <= Constants.Value.STAGE_COUNT; i++)
                     {
                         if (Data.getBestScore(i) > 0)
                         {
@@ -155,7 +155,7 @@ public class StartController : MonoBehaviour
 
         left.SetActive(levelCurrent != 1);
         right.SetActive(levels.Length > levelCurrent);
-        levelTxt.text = "STAGE " + levelCurrent;
+        levelTxt.text = Constants.String.STAGE + levelCurrent;
 
         // Saved right away, so the start screen opens on this stage next time.
         Data.saveLevelCurrent(levelCurrent);
@@ -174,7 +174,7 @@ public class StartController : MonoBehaviour
 
         left.SetActive(levelCurrent != 1);
         right.SetActive(levels.Length > levelCurrent);
-        levelTxt.text = "STAGE " + levelCurrent;
+        levelTxt.text = Constants.String.STAGE + levelCurrent;
 
         Data.saveLevelCurrent(levelCurrent);
 
