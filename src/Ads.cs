@@ -145,8 +145,8 @@ public class Ads : MonoBehaviour
         Admob.Instance().initAdmob(bannerId, interstitialId);
         Admob.Instance().bannerEventHandler -= onBannerEvent;// once, however often the module starts
         Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
-        Admob.Instance().bannerEventHandler += (Admob.AdmobEventHandler)onBannerEvent;
-        Admob.Instance().interstitialEventHandler += (Admob.AdmobEventHandler)onInterstitialEvent;
+        Admob.Instance().bannerEventHandler += onBannerEvent;
+        Admob.Instance().interstitialEventHandler += onInterstitialEvent;
         Admob.Instance().loadInterstitial();
     }
 

@@ -126,7 +126,7 @@ public class Ground : MonoBehaviour {
     }
     //for endless
     public void genGround() {
-        GameObject ground = GameObject.Instantiate(gameObject, transform.position, Quaternion.identity) as GameObject;
+        GameObject ground = GameObject.Instantiate(gameObject, transform.position, Quaternion.identity);
         ground.name = gameObject.name;
         ground.transform.localScale = new Vector3(1, 1, 1);
         float width_ground = ground.GetComponent<Renderer>().bounds.extents.x * 2;//defualt scale is 1

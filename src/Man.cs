@@ -84,7 +84,7 @@ public class Man : MonoBehaviour {
             if (status < Status.JUMP) {
                 rb.gravityScale = 1;
                 float jumpSpeed = ( GameMode.mode == GameMode.MODE_LEVEL ? 600 : 800 );
-                rb.AddForce(new Vector2(0, ( float )( ( volume - Jump_threshold ) / ( float )( 100 - Jump_threshold ) * jumpSpeed )));
+                rb.AddForce(new Vector2(0, ( volume - Jump_threshold ) / ( float )( 100 - Jump_threshold ) * jumpSpeed));
                 status = Status.JUMP;
                 animator.SetInteger("status", ( int )status);
                 SoundManager.instance.playJump();

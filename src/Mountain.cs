@@ -28,7 +28,7 @@ public class Mountain : MonoBehaviour {
 	}
 
     private void genMountain() {
-        GameObject ground = GameObject.Instantiate(gameObject, transform.position, Quaternion.identity) as GameObject;
+        GameObject ground = GameObject.Instantiate(gameObject, transform.position, Quaternion.identity);
         ground.name = gameObject.name;
         float gap = UnityEngine.Random.Range(10f, 15f);
         Vector3 pos = transform.position;
