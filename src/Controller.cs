@@ -174,8 +174,8 @@ public class Controller : MonoBehaviour {
         if (Application.platform == RuntimePlatform.Android) {
             string shareContent = "I have found a super funny game that use voice to control, Lol! it's so amazing. Wanna try? Free download from: https://play.google.com/store/apps/details?id=" + AndroidAPI.getPackageName();
             Rect captureRect = new Rect(Screen.width * 0, Screen.height * 0, Screen.width * 1, Screen.height * 1);
-            GameObject waterFlow = GameObject.Find("water_mask");
-            if (ScreenCapture.CaptureCamera(Camera.main, waterFlow.GetComponent<Camera>(), captureRect) != null) {
+            GameObject waterMark = GameObject.Find("water_mask");
+            if (ScreenCapture.CaptureCamera(Camera.main, waterMark.GetComponent<Camera>(), captureRect) != null) {
                 AndroidAPI.Share(shareContent, Application.persistentDataPath + "/Screenshot.png");
             }
         }
